@@ -1,0 +1,3 @@
+public class Enums {
+    public enum AdLocation { GameStart }
+}
