@@ -45,17 +45,14 @@ public class Customization : MonoBehaviour {
     }
 
     public void forward() {
-        // Wraps before use, so the values shown run 1, 2, 3, 4, 1 and counter ends one past the
-        // character on screen.
+        // Moves before use, as backward does, so counter is the character on screen.
+        counter++;
         if (counter > 4) {
             counter = 1;
         }
         Character(counter);
-        counter++;
     }
     public void backward() {
-        // Decrements before use, so after forward has shown 2 (counter 3), backward shows 2 again
-        // and not 1.
         counter--;
         if (counter < 1) {
             counter = 4;

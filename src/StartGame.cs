@@ -117,9 +117,9 @@ public class StartGame : MonoBehaviour
 
         int maxUlockedLVL = PlayerPrefs.GetInt(StaticStrings.PrefsMaxUnlockedLvl);
 
-        // Opens on the world holding the highest unlocked level, e.g. level 45 gives 45/20 = world
-        // 2, so a shift of 1600 times the scale.
-        int worldNum = maxUlockedLVL / 20;
+        // Opens on the world holding the highest unlocked level, e.g. level 45 gives 44/20 = world
+        // 2, so a shift of 1600 times the scale; level 40 is still world 1.
+        int worldNum = (maxUlockedLVL - 1) / 20;
         ButtonsGUI.GetComponent<RectTransform>().offsetMin = new Vector2(minOfset.x - 800 * ButtonsGUI.transform.localScale.x * worldNum, minOfset.y);
         ButtonsGUI.GetComponent<RectTransform>().offsetMax = new Vector2(maxOfset.x - 800 * ButtonsGUI.transform.localScale.x * worldNum, maxOfset.y);
 
