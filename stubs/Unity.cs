@@ -53,6 +53,13 @@ namespace UnityEngine {
         public void Invoke(string methodName, float time) { Engine.invokes.Add((this, methodName, Time.time + time)); }
         public static void print(object message) { Debug.Log(message); }
 
+        /// <summary>Notes whether the object is active, running OnEnable when it becomes so.</summary>
+        internal void SetLive(bool active) {
+            bool was = live;
+            live = active;
+            if (active && !was) Call("OnEnable");
+        }
+
         /// <summary>Calls a method of this script by name, private ones too; false when it has none.</summary>
         internal bool Call(string method, params object[] args) {
             var m = GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
@@ -86,12 +93,7 @@ namespace UnityEngine {
         public void SetActive(bool value) {
             activeSelf = value;
             foreach (var b in Engine.Walk(this).SelectMany(g => g.components.OfType<MonoBehaviour>())) {
-                bool active = b.gameObject.activeInHierarchy;
-                if (active && !b.live) {
-                    b.live = true;
-                    b.Call("OnEnable");
-                }
-                b.live = active;
+                b.SetLive(b.gameObject.activeInHierarchy);
             }
         }
 
@@ -274,10 +276,7 @@ namespace UnityEngine {
             Time.deltaTime = 0.02f;
             Time.time += Time.deltaTime;
             foreach (var b in Active().Where(b => !b.started && b.gameObject.activeInHierarchy)) {
-                if (!b.live) {
-                    b.live = true;
-                    b.Call("OnEnable");
-                }
+                b.SetLive(true);
                 b.started = true;
                 b.Call("Start");
             }
