@@ -180,11 +180,11 @@ public class StoreGUIController : MonoBehaviour
     {
         // Saves the balance first, so it is kept even if a label below is missing.
         PlayerPrefs.SetInt(StaticStrings.PrefsCoins, GameManager.Instance.coins);
-        // gameCoinsObject exists only in a level; the exception just gets logged so the store
-        // still works.
+        // The store's own label goes first: gameCoinsObject exists only in a level, and without it
+        // the exception just gets logged so the store still works.
         try {
-            GameManager.Instance.gameCoinsObject.GetComponent<Text>().text = StaticStrings.coinsText + "\n" + GameManager.Instance.coins;
             GameManager.Instance.storeCoinsObject.GetComponent<Text>().text = StaticStrings.coinsText + " " + GameManager.Instance.coins;
+            GameManager.Instance.gameCoinsObject.GetComponent<Text>().text = StaticStrings.coinsText + "\n" + GameManager.Instance.coins;
         }
         catch (System.Exception ex)
         {
