@@ -73,7 +73,6 @@ public class LevelSelectWorldView : MonoBehaviour {
             GameManager.Instance.canSlideWorlds = false;
 
             Vector2 minOfset = transform.parent.GetComponent<RectTransform>().offsetMin;
-            Vector2 maxOfset = transform.parent.GetComponent<RectTransform>().offsetMax;
 
             // The 800 shift is scaled by the parent's localScale so it matches the page spacing
             // seen on screen.
@@ -87,7 +86,6 @@ public class LevelSelectWorldView : MonoBehaviour {
         {
             GameManager.Instance.canSlideWorlds = false;
             Vector2 minOfset = transform.parent.GetComponent<RectTransform>().offsetMin;
-            Vector2 maxOfset = transform.parent.GetComponent<RectTransform>().offsetMax;
 
             iTween.ValueTo(gameObject, iTween.Hash("time", 0.4f, "from", minOfset.x, "to", minOfset.x + 800 * transform.parent.transform.localScale.x, "easetype", iTween.EaseType.easeOutBounce,
                 "onupdate", "ApplySlide", "oncomplete", "enableCanSlideWorlds"));
