@@ -41,7 +41,7 @@ public class LevelSelectWorldView : MonoBehaviour {
     /// </summary>
     void InitButtons(int index)
     {
-        float delatKoord = 85;
+        float deltaCoord = 85;
         int j = 0;
         for (int i = index * 4; i < (index * 4) + 4; i++)
         {
@@ -55,7 +55,7 @@ public class LevelSelectWorldView : MonoBehaviour {
                 GameObject clone = (GameObject)Instantiate(buttonPrefab);
                 clone.transform.SetParent(transform, false);
                 // With a step of 85, x runs from -170 to 170 and y from 127.5 down to -127.5.
-                clone.GetComponent<LevelButton>().InitButton(lvlocal, new Vector2(-delatKoord * 2 + u * delatKoord, delatKoord / 2 + delatKoord - j * delatKoord));
+                clone.GetComponent<LevelButton>().InitButton(lvlocal, new Vector2(-deltaCoord * 2 + u * deltaCoord, deltaCoord / 2 + deltaCoord - j * deltaCoord));
             }
             j++;
         }
@@ -72,11 +72,11 @@ public class LevelSelectWorldView : MonoBehaviour {
         {
             GameManager.Instance.canSlideWorlds = false;
 
-            Vector2 minOfset = transform.parent.GetComponent<RectTransform>().offsetMin;
+            Vector2 minOffset = transform.parent.GetComponent<RectTransform>().offsetMin;
 
             // The 800 shift is scaled by the parent's localScale so it matches the page spacing
             // seen on screen.
-            iTween.ValueTo(gameObject, iTween.Hash("time", 0.4f, "from", minOfset.x, "to", minOfset.x - 800 * transform.parent.transform.localScale.x, "easetype", iTween.EaseType.easeOutBounce,
+            iTween.ValueTo(gameObject, iTween.Hash("time", 0.4f, "from", minOffset.x, "to", minOffset.x - 800 * transform.parent.transform.localScale.x, "easetype", iTween.EaseType.easeOutBounce,
                 "onupdate", "ApplySlide", "oncomplete", "enableCanSlideWorlds"));
         }
     }
@@ -85,9 +85,9 @@ public class LevelSelectWorldView : MonoBehaviour {
         if (GameManager.Instance.canSlideWorlds)
         {
             GameManager.Instance.canSlideWorlds = false;
-            Vector2 minOfset = transform.parent.GetComponent<RectTransform>().offsetMin;
+            Vector2 minOffset = transform.parent.GetComponent<RectTransform>().offsetMin;
 
-            iTween.ValueTo(gameObject, iTween.Hash("time", 0.4f, "from", minOfset.x, "to", minOfset.x + 800 * transform.parent.transform.localScale.x, "easetype", iTween.EaseType.easeOutBounce,
+            iTween.ValueTo(gameObject, iTween.Hash("time", 0.4f, "from", minOffset.x, "to", minOffset.x + 800 * transform.parent.transform.localScale.x, "easetype", iTween.EaseType.easeOutBounce,
                 "onupdate", "ApplySlide", "oncomplete", "enableCanSlideWorlds"));
         }
 
@@ -99,11 +99,11 @@ public class LevelSelectWorldView : MonoBehaviour {
     /// </summary>
     void ApplySlide(float position)
     {
-        Vector2 minOfset = transform.parent.GetComponent<RectTransform>().offsetMin;
-        Vector2 maxOfset = transform.parent.GetComponent<RectTransform>().offsetMax;
+        Vector2 minOffset = transform.parent.GetComponent<RectTransform>().offsetMin;
+        Vector2 maxOffset = transform.parent.GetComponent<RectTransform>().offsetMax;
 
-        transform.parent.GetComponent<RectTransform>().offsetMin = new Vector2(position, minOfset.y);
-        transform.parent.GetComponent<RectTransform>().offsetMax = new Vector2(position, maxOfset.y);
+        transform.parent.GetComponent<RectTransform>().offsetMin = new Vector2(position, minOffset.y);
+        transform.parent.GetComponent<RectTransform>().offsetMax = new Vector2(position, maxOffset.y);
     }
 
     void enableCanSlideWorlds()

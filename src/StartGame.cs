@@ -112,16 +112,16 @@ public class StartGame : MonoBehaviour
 
     void InitWorldsGUI()
     {
-        Vector2 minOfset = ButtonsGUI.GetComponent<RectTransform>().offsetMin;
-        Vector2 maxOfset = ButtonsGUI.GetComponent<RectTransform>().offsetMax;
+        Vector2 minOffset = ButtonsGUI.GetComponent<RectTransform>().offsetMin;
+        Vector2 maxOffset = ButtonsGUI.GetComponent<RectTransform>().offsetMax;
 
-        int maxUlockedLVL = PlayerPrefs.GetInt(StaticStrings.PrefsMaxUnlockedLvl);
+        int maxUnlockedLVL = PlayerPrefs.GetInt(StaticStrings.PrefsMaxUnlockedLvl);
 
         // Opens on the world holding the highest unlocked level, e.g. level 45 gives 44/20 = world
         // 2, so a shift of 1600 times the scale; level 40 is still world 1.
-        int worldNum = (maxUlockedLVL - 1) / 20;
-        ButtonsGUI.GetComponent<RectTransform>().offsetMin = new Vector2(minOfset.x - 800 * ButtonsGUI.transform.localScale.x * worldNum, minOfset.y);
-        ButtonsGUI.GetComponent<RectTransform>().offsetMax = new Vector2(maxOfset.x - 800 * ButtonsGUI.transform.localScale.x * worldNum, maxOfset.y);
+        int worldNum = (maxUnlockedLVL - 1) / 20;
+        ButtonsGUI.GetComponent<RectTransform>().offsetMin = new Vector2(minOffset.x - 800 * ButtonsGUI.transform.localScale.x * worldNum, minOffset.y);
+        ButtonsGUI.GetComponent<RectTransform>().offsetMax = new Vector2(maxOffset.x - 800 * ButtonsGUI.transform.localScale.x * worldNum, maxOffset.y);
 
         // One page per 20 levels, rounded up.
         for (int i = 0; i < Mathf.Ceil(StaticStrings.LevelsCount / 20f); i++)
