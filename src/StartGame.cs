@@ -28,8 +28,8 @@ public class StartGame : MonoBehaviour
     void Start () {
         Time.timeScale = 1;
         DialogGUI.SetActive(true);
-        // A stored value above 0 means muted, despite the pref's name.
-        if (PlayerPrefs.GetInt(StaticStrings.PrefsPlayerSoundEnabled) > 0)
+        // A stored value above 0 means muted.
+        if (PlayerPrefs.GetInt(StaticStrings.PrefsPlayerSoundMuted) > 0)
         {
             SoundButton.GetComponent<Image>().sprite = soundSprites[1];
             AudioListener.volume = 0;
@@ -77,17 +77,17 @@ public class StartGame : MonoBehaviour
     public void MuteSounds()
     {
         // Toggles the stored flag; 1 means muted, matching the check in Start.
-        if (PlayerPrefs.GetInt(StaticStrings.PrefsPlayerSoundEnabled) == 0)
+        if (PlayerPrefs.GetInt(StaticStrings.PrefsPlayerSoundMuted) == 0)
         {
             AudioListener.volume = 0;
             SoundButton.GetComponent<Image>().sprite = soundSprites[1];
-            PlayerPrefs.SetInt(StaticStrings.PrefsPlayerSoundEnabled, 1);
+            PlayerPrefs.SetInt(StaticStrings.PrefsPlayerSoundMuted, 1);
         }
         else
         {
             AudioListener.volume = 1;
             SoundButton.GetComponent<Image>().sprite = soundSprites[0];
-            PlayerPrefs.SetInt(StaticStrings.PrefsPlayerSoundEnabled, 0);
+            PlayerPrefs.SetInt(StaticStrings.PrefsPlayerSoundMuted, 0);
         }
     }
 

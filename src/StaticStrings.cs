@@ -6,7 +6,7 @@ public class StaticStrings {
     public const string PrefsUnlockedLevels = "UnlockedLevel";
     public const string PrefsStars = "Stars";
     public const string PrefsMaxUnlockedLvl = "MaxUnlockedLevel";
-    public const string PrefsPlayerSoundEnabled = "SoundEnabled";
+    public const string PrefsPlayerSoundMuted = "SoundEnabled"; // 1 means muted; the key stays for saved prefs
     public const string PrefsCookiesDialogDisplayed = "CookiesDialogDisplayed";
     public const string PrefsCoins = "Coins";
     public const string PrefsAdsRemoved = "AdsRemoved";
